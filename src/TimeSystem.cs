@@ -1,0 +1,37 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class TimeSystem : MonoBehaviour
+{
+
+	public Text game_over_time;
+	float time;
+	string timeFormat;
+	bool check;
+
+	void Start(){
+		check = true;
+	}
+
+	void Update(){
+		if(check){
+			time += Time.deltaTime;
+		}
+	}
+
+	public void TimeStopResume(bool value){
+		check = value;
+	}
+
+	/// <summary>
+	/// For example, 125.7 seconds gives minutes 2 and seconds 5, shown as "02:05".
+	/// </summary>
+	public void GameOverTime(){
+		float minutes = time/60;
+		int fix_min = (int)minutes;
+		float seconds = time%60;
+		int fix_sec = (int)seconds;
+		timeFormat = string.Format("{0:00}:{1:00}", fix_min, fix_sec);
+		game_over_time.text = string.Empty + timeFormat;
+	}
+}
