@@ -289,6 +289,12 @@ public class GameManager : MonoBehaviour
 
     public void WatchVideo()
     {
+        if (PluginsInitialization.isPluginInitialized)
+        {
+            RewardedVideoReward.instance.m_rewardedVideoType = RewardedVideoType.TimeReward;
+            ConsoliAds.Instance.ShowRewardedVideo(4);
+            PluginsInitialization.isRewarded = false;
+        }
     }
 
     /// <summary>

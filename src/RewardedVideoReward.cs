@@ -29,6 +29,16 @@ public class RewardedVideoReward : MonoBehaviour
         DontDestroyOnLoad(gameObject);
     }
 
+    void OnEnable()
+    {
+        ConsoliAds.onRewardedVideoAdCompletedEvent += Reward;
+    }
+
+    void OnDisable()
+    {
+        ConsoliAds.onRewardedVideoAdCompletedEvent -= Reward;
+    }
+
     /// <summary>
     /// Calls the VideoComplete of the screen script on the EventHandling object, chosen by type.
     /// The type is then reset to none, so a repeated call finds no matching type and calls nothing.
