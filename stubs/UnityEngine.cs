@@ -15,7 +15,7 @@ namespace UnityEngine
 
     public class Object
     {
-        public string name;
+        public virtual string name { get; set; }
         internal virtual bool Alive { get { return true; } }
 
         // As in Unity, a destroyed object compares equal to null.
@@ -143,6 +143,7 @@ namespace UnityEngine
     public class Component : Object
     {
         public GameObject gameObject;
+        public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
         internal override bool Alive { get { return gameObject != null && !gameObject.destroyed; } }
         public Transform transform { get { return gameObject.transform; } }
         public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
@@ -230,7 +231,7 @@ namespace UnityEngine
 
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
-        public Transform FindChild(string name) { return children.Find(c => c.name == name || c.gameObject.name == name); }
+        public Transform FindChild(string name) { return children.Find(c => c.name == name); }
 
         public void SetParent(Transform newParent)
         {
