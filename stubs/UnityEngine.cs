@@ -367,23 +367,23 @@ namespace UnityEngine
         public static void SetFloat(string key, float value) { values[key] = value; Save(); }
         public static void DeleteAll() { values.Clear(); Save(); }
 
-        static string File_ { get { return Environment.GetEnvironmentVariable("PLAYERPREFS"); } }
+        static string FilePath { get { return Environment.GetEnvironmentVariable("PLAYERPREFS"); } }
 
         static void Save()
         {
-            if (string.IsNullOrEmpty(File_)) return;
+            if (string.IsNullOrEmpty(FilePath)) return;
             var lines = new List<string>();
             foreach (var pair in values)
                 lines.Add(pair.Key + "=" + (pair.Value is int ? "i:" : "f:") + Convert.ToString(pair.Value, CultureInfo.InvariantCulture));
-            File.WriteAllLines(File_, lines);
+            File.WriteAllLines(FilePath, lines);
         }
 
         /// <summary>Reads the saved values back, as a new start of the game does.</summary>
         internal static void Load()
         {
             values.Clear();
-            if (string.IsNullOrEmpty(File_) || !File.Exists(File_)) return;
-            foreach (string line in File.ReadAllLines(File_))
+            if (string.IsNullOrEmpty(FilePath) || !File.Exists(FilePath)) return;
+            foreach (string line in File.ReadAllLines(FilePath))
             {
                 int eq = line.IndexOf('=');
                 string key = line.Substring(0, eq), value = line.Substring(eq + 3);
