@@ -29,6 +29,7 @@ public abstract class HostTest : IDisposable
     protected static GameObject Find(string name) { return GameObject.Find(name); }
     protected static GameObject Child(string name, int index) { return Find(name).transform.GetChild(index).gameObject; }
     protected static GameObject Panel(int index) { return Child("Dialogues", index); }
+    protected static AudioSource Source(string name) { return Find(name).GetComponent<AudioSource>(); }
 
     /// <summary>Opens a level as the level picker does: the level is stored, then scene 4 loads.</summary>
     protected static void Level(int mode, int level)

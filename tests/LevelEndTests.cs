@@ -5,7 +5,7 @@ using Xunit;
 
 public class LevelEndTests : HostTest
 {
-    static string Played() { return Find("Sound").GetComponent<AudioSource>().lastPlayed?.name; }
+    static string Played() { return Source("Sound").lastPlayed?.name; }
 
     /// <summary>Completes the harvest level (index 3) after some seconds of play.</summary>
     static void Harvest(float seconds)
@@ -88,11 +88,11 @@ public class LevelEndTests : HostTest
         Run(Button("Pause"));
         Assert.True(Panel(0).activeSelf);
         Assert.Equal(0, Time.timeScale);
-        Assert.True(Find("Engine").GetComponent<AudioSource>().volume < 0.01f);
+        Assert.True(Source("Engine").volume < 0.01f);
         Run("wait 70", Button("Resume"));
         Assert.False(Panel(0).activeSelf);
         Assert.Equal(1, Time.timeScale);
-        Assert.Equal(0.25f, Find("Engine").GetComponent<AudioSource>().volume, 2);
+        Assert.Equal(0.25f, Source("Engine").volume, 2);
         Harvest(0.1f);
         Assert.Equal("00:00", Panel(5).transform.GetChild(0).GetComponent<Text>().text);
     }

@@ -6,7 +6,6 @@ using Xunit;
 public class LevelTests : HostTest
 {
     static VehicleController Vehicle(string name) { return Find(name).GetComponent<VehicleController>(); }
-    static AudioSource Source(string name) { return Find(name).GetComponent<AudioSource>(); }
     static Transform Target(int indicator) { return Find("Indicator" + indicator).GetComponent<PlayerTarget>().target; }
     static bool Shown(string name) { return Find(name) != null; }
 

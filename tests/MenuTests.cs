@@ -6,7 +6,6 @@ using Xunit;
 
 public class MenuTests : HostTest
 {
-    static float Volume(string source) { return Find(source).GetComponent<AudioSource>().volume; }
 
     [Fact]
     public void MainMenu()
@@ -21,7 +20,7 @@ public class MenuTests : HostTest
         Assert.Equal("SteeringPressed2", Find("Steering2").GetComponent<Image>().sprite.name);
         Assert.Equal("SteeringUnpressed0", Find("Steering0").GetComponent<Image>().sprite.name);
         Assert.Equal(0.3f, DataStorage.MusicVolume());
-        Assert.Equal((0.3f, 0.6f), (Volume("Music"), Volume("Sound")));
+        Assert.Equal((0.3f, 0.6f), (Source("Music").volume, Source("Sound").volume));
         Run(Button("Cancel"));
         Assert.False(setting.activeSelf || exit.activeSelf);
 
@@ -49,7 +48,7 @@ public class MenuTests : HostTest
         Run("wait 0.1");
         Environment.SetEnvironmentVariable("PLAYERPREFS", null);
         File.Delete(file);
-        Assert.Equal(0.25f, Volume("Music"));
+        Assert.Equal(0.25f, Source("Music").volume);
         Assert.Equal(1, DataStorage.SteeringSelection());
     }
 
