@@ -194,7 +194,7 @@ public static class Scenes
         tasks.materials = Assets<Material>("PatchMaterial", 3);
         tasks.attaching_point = new[] { Make("AttachPoint0", null, false), Make("AttachPoint1", null, false), Make("AttachPoint2", null, false) };
 
-        // Fields, patches and triggers; every trigger has a parent, as the scripts log its tag.
+        // Fields, patches and triggers; the load-crops zone stands alone, the others under Triggers.
         GameObject triggers = Make("Triggers");
         Trigger("PloughField", triggers, "Cultivation");
         tasks.fields = new[] { Make("WheatField", null, false), Make("RiceField", null, false) };
@@ -205,7 +205,7 @@ public static class Scenes
             tasks.patches[mode].AddComponent<MeshRenderer>();
             for (int i = 0; i < 5 + 5 * mode; i++) Trigger(tasks.patches[mode].name + i, tasks.patches[mode], "Planting");
         }
-        GameObject load_crops = Trigger("LoadCropsZone", triggers, "LoadCrops");
+        GameObject load_crops = Trigger("LoadCropsZone", null, "LoadCrops");
         GameObject harvest_parking = Trigger("HarvestParking", triggers), rice_parking = Trigger("RiceHarvestParking", triggers);
         tasks.trolly_parking = new[] { Trigger("TrollyParking0", triggers, "Untagged", false), Trigger("TrollyParking1", triggers, "Untagged", false) };
         GameObject boundary = Trigger("Boundary", triggers, "Finish");

@@ -14,7 +14,7 @@ public class LoadingCrops : MonoBehaviour {
     /// </summary>
     void OnTriggerEnter(Collider other)
     {
-        Debug.Log(other.transform.parent.tag);
+        if(other.transform.parent != null) Debug.Log(other.transform.parent.tag);
         if(other.tag == "LoadCrops")
         {
             loading_crops_btn.SetActive(true);

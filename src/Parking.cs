@@ -18,7 +18,8 @@ public class Parking : MonoBehaviour
     void OnTriggerEnter(Collider other)
     {
         // A Finish-tagged trigger ends the level on panel 3 (failure); any other trigger completes
-        // it. Both branches need the entering collider to have a parent.
+        // it. Both branches look at the entering collider's parent; a collider without one is ignored.
+        if(other.transform.parent == null) return;
         if(other.transform.parent.tag=="Player" && tag=="Finish")
         {
             manager.ActivePanel(3);

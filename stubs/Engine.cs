@@ -49,12 +49,7 @@ namespace UnityEngine
             Time.frameCount++;
             Time.deltaTime = Step * Time.timeScale;
             Time.time += Time.deltaTime;
-            foreach (MonoBehaviour mb in Running())
-            {
-                if (mb.started || !mb.onEnabled) continue;
-                mb.started = true;
-                if (Call(mb, Find(mb, "Start")) is System.Collections.IEnumerator routine) mb.StartCoroutine(routine);
-            }
+            StartScripts();
             foreach (MonoBehaviour mb in Running()) if (mb.onEnabled && mb.started) Call(mb, Find(mb, "Update"));
             foreach (Coroutine c in coroutines.ToArray())
             {
@@ -69,6 +64,16 @@ namespace UnityEngine
             if (pendingLevel >= 0) Load(pendingLevel);
         }
 
+        static void StartScripts()
+        {
+            foreach (MonoBehaviour mb in Running())
+            {
+                if (mb.started || !mb.onEnabled) continue;
+                mb.started = true;
+                if (Call(mb, Find(mb, "Start")) is System.Collections.IEnumerator routine) mb.StartCoroutine(routine);
+            }
+        }
+
         static List<MonoBehaviour> Running()
         {
             var list = new List<MonoBehaviour>();
@@ -79,7 +84,7 @@ namespace UnityEngine
         }
 
         /// <summary>Destroys every object not kept by DontDestroyOnLoad, runs the builder of the
-        /// scene, then starts the life cycle of what it built.</summary>
+        /// scene, then starts the life cycle of what it built, Start included: input comes after.</summary>
         static void Load(int index)
         {
             pendingLevel = -1;
@@ -93,6 +98,7 @@ namespace UnityEngine
             foreach (GameObject go in objects.ToArray()) if (go.transform.parent == null) Refresh(go);
             if (pendingLoad != null) pendingLoad.isDone = true;
             pendingLoad = null;
+            StartScripts();
         }
 
         /// <summary>Awake once an object is first active in the hierarchy, then OnEnable or

@@ -120,7 +120,9 @@ public class LevelTests : HostTest
         Level(mode, 4);
         Assert.True(Shown("LoadIndicator0") && !Shown("Progress"));
         Assert.Equal("LoadCropsZone", Target(2).name);
-        Run("enter LoaderBody LoadCropsZone", "exit LoaderBody LoadCropsZone");
+        Run("enter LoaderBody LoadCropsZone");
+        Assert.True(Shown("LoadCropsButton"));
+        Run("exit LoaderBody LoadCropsZone");
         Assert.False(Shown("LoadCropsButton"));
         Run("enter LoaderBody LoadCropsZone", "click EventHandling LoadingCrops", "wait 1.6");
         Assert.True(Find("Loader").GetComponent<RigidbodyPause>().pause);
@@ -140,6 +142,9 @@ public class LevelTests : HostTest
         Level(0, 5);
         Assert.True(Shown("Stock0") && Shown("Stock2") && Shown("Stock4") && !Shown("Stock1"));
         Assert.Equal("TrollyParking1", Target(2).name);
+        new GameObject("Rock").AddComponent<BoxCollider>();
+        Run("enter Boundary Rock");
+        Assert.DoesNotContain("Exception", output.ToString());
         Run("enter Boundary LoaderBody");
         Assert.True(Panel(3).activeSelf);
         Assert.Equal("Fail", Source("Sound").lastPlayed.name);
