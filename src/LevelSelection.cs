@@ -103,9 +103,9 @@ public class LevelSelection : MonoBehaviour {
     {
         if(DataStorage.current_mode == 0)
         {
-            objective.text = "" + wheat_objective[value];
+            objective.text = wheat_objective[value];
         }else{
-            objective.text = "" + rice_objective[value];
+            objective.text = rice_objective[value];
         }
     }
 

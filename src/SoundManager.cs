@@ -85,9 +85,7 @@ public class SoundManager : MonoBehaviour {
     {
         if(value)
         {
-            float sound = DataStorage.SoundVolume() / 4;
-            audio_source[2].volume = 0;
-            audio_source[2].volume = sound;
+            audio_source[2].volume = DataStorage.SoundVolume() / 4;
         }else{
             audio_source[2].volume = 0;
         }

@@ -27,11 +27,9 @@ public class TimeSystem : MonoBehaviour
 	/// For example, 125.7 seconds gives minutes 2 and seconds 5, shown as "02:05".
 	/// </summary>
 	public void GameOverTime(){
-		float minutes = time/60;
-		int fix_min = (int)minutes;
-		float seconds = time%60;
-		int fix_sec = (int)seconds;
-		timeFormat = string.Format("{0:00}:{1:00}", fix_min, fix_sec);
-		game_over_time.text = string.Empty + timeFormat;
+		int minutes = (int)(time/60);
+		int seconds = (int)(time%60);
+		timeFormat = string.Format("{0:00}:{1:00}", minutes, seconds);
+		game_over_time.text = timeFormat;
 	}
 }

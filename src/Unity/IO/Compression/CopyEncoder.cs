@@ -68,8 +68,7 @@ namespace Unity.IO.Compression
             output.WriteUInt16(len);
             // NLEN is the ones' complement of LEN; for example, LEN 0x0005 gives 0xFFFA, which
             // decoders check.
-            ushort complement = (ushort)~len;
-            output.WriteUInt16(complement);
+            output.WriteUInt16((ushort)~len);
         }
     }
 }
