@@ -83,13 +83,13 @@ public class TaskControls : MonoBehaviour {
 		else if (DataStorage.current_level == 5) {
 			trolly_parking[1].SetActive(true);
 			
-			int temp = DataStorage.current_mode;
+			int stock_index = DataStorage.current_mode;
 			// Stock objects for one mode sit at every second index: mode 0 uses 0, 2, 4 and mode 1
 			// uses 1, 3, 5.
 			for (int i = 0; i < 3; i++)
 			{
-				stock[temp].SetActive(true);
-				temp += 2 ;
+				stock[stock_index].SetActive(true);
+				stock_index += 2 ;
 			}
 		}
 		
@@ -168,12 +168,12 @@ public class TaskControls : MonoBehaviour {
 	/// can move again.
 	/// </summary>
 	IEnumerator wait(){
-		int temp = DataStorage.current_mode; 
+		int stock_index = DataStorage.current_mode; 
 		for (int i = 0; i < 3; i++)
 		{
 			yield return new WaitForSeconds(1.5f);
-			stock[temp].SetActive(true);
-			temp += 2;
+			stock[stock_index].SetActive(true);
+			stock_index += 2;
 		}
 		
 		loading_crops_particle[DataStorage.current_mode].SetActive(false);

@@ -19,7 +19,7 @@ public class VehicleControl : MonoBehaviour {
 	int handbrake_input;
 	int input_choice;
 	bool is_game_over;
-	float temp;
+	float smooth_steer;
 	
 	
 	void Awake () {
@@ -75,8 +75,8 @@ public class VehicleControl : MonoBehaviour {
 			// are eased toward their target by 5% each frame.
 			if (input_choice == 0)
 			{
-				temp = Mathf.Lerp (temp, steer_value, 0.05f);
-				vc.steerInput = temp;
+				smooth_steer = Mathf.Lerp (smooth_steer, steer_value, 0.05f);
+				vc.steerInput = smooth_steer;
 			}
 
 			else if(input_choice == 2){
@@ -84,8 +84,8 @@ public class VehicleControl : MonoBehaviour {
 			}
 
 			else if(input_choice == 1){
-				temp = Mathf.Lerp (temp, Input.acceleration.x, 0.05f);
-				vc.steerInput = temp;
+				smooth_steer = Mathf.Lerp (smooth_steer, Input.acceleration.x, 0.05f);
+				vc.steerInput = smooth_steer;
 			}
 
 			if(!is_game_over){
